@@ -192,10 +192,7 @@ public class CharSelector : MonoBehaviour
 
     void DropCar()
     {
-        // With no saved last car, car 0 is always dropped.
-        if (!PlayerPrefs.HasKey("lastCarNum"))
-            char_num = 0;
-
+        // char_num is already the car shown (SetLastCar gives 0 with no saved last car).
         pre_char_num = char_num;
 
         GameObject pushedObject = Instantiate(ObjectPool.current.prefabs[char_num], genPos, Quaternion.identity) as GameObject;

@@ -644,8 +644,8 @@ public class PlayManager : MonoBehaviour
 
         text_FinishBestStep.text = string.Format("{0} m", key.ToString());
 
-        // Passes the float score to a coroutine that expects an int.
-        StartCoroutine("Count", score);
+        // Counts the finished distance up to the run's whole metres.
+        StartCoroutine("Count", nowScore);
     }
 
     // 광고로 이어하기를 하지 않았을 때 이어하기 버튼 활성화 시킴

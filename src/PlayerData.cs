@@ -33,8 +33,10 @@ public class PlayerData : MonoBehaviour
 
     private void Awake()
     {
-        // With no stored key, isNoAds keeps its current value; any stored value except 1 means
-        // false.
+        LoadCarList();
+
+        // Applied after LoadCarList, which replaces the whole player. With no stored key, isNoAds
+        // keeps the loaded value; any stored value except 1 means false.
         if (PlayerPrefs.HasKey("IsNoAds"))
         {
             int num = PlayerPrefs.GetInt("IsNoAds");
@@ -47,8 +49,6 @@ public class PlayerData : MonoBehaviour
                 player.isNoAds = false;
             }
         }
-
-        LoadCarList();
 
         // playTime is read after LoadCarList because that load replaces the whole player and would
         // overwrite it.

@@ -1,0 +1,9 @@
+/// <summary>
+/// What an item on the road gives when the car drives through it.
+/// </summary>
+public enum Items
+{
+    diamond,
+    cake,
+    nitro,
+}
