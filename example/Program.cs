@@ -131,7 +131,7 @@ public static class Program
             .Select(p => p.Item1).Concat(AndroidDialog.open.Select(d => "dialog \"" + d.title + "\""));
         var ads = SA_Singleton<AndroidAdMobController>.Instance;
         var play2 = SA_Singleton<GooglePlayManager>.Instance;
-        return string.Format("state {0} | distance {1} | diamonds {2} | car {3}: {4}{5}\n", pm.mainState, pm.text_Score.text, pm.text_Diamond.text, cs.char_num, picker, play)
+        return string.Format("state {0} | distance {1} | diamonds {2} | car {3}: {4}{5}\n", pm.mainState + (pm.isFeverMode ? " (fever)" : ""), pm.text_Score.text, pm.text_Diamond.text, cs.char_num, picker, play)
             + string.Format("finish {0}, best {1} | continue {2} | open: {3}\n", pm.text_FinishNowStep.text, pm.text_FinishBestStep.text,
                 string.Join("/", pm.continueButtons.Select(b => b.interactable ? "on" : "off")), string.Join(", ", open))
             + string.Format("banner {0} | interstitials {1} | music {2}, sound {3} | balance {4} | leaderboard {5} | achievements {6}",

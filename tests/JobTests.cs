@@ -513,7 +513,7 @@ public class JobTests : SceneTest
         Load();
         Do("tap");
         GameObject car = Named("05Car(Clone)").FirstOrDefault() ?? ObjectPool.current.GetObject(5);
-        car.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
+        car.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 90f));
         s.returnWall.gameObject.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
         Assert.False(car.activeSelf);
         Assert.Equal(ObjectPool.current.transform, car.transform.parent);
