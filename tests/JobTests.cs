@@ -282,9 +282,7 @@ public class JobTests : SceneTest
     public void Restart()
     {
         Load();
-        Do("tap");
-        Run(3f);
-        GameOver();
+        PlayToFinish(3f);
         Do("restart");
         Assert.Equal(MainState.Play, pm.mainState);
         Assert.Equal("0 m", pm.text_Score.text);
@@ -296,9 +294,7 @@ public class JobTests : SceneTest
     public void ContinueWithDiamonds()
     {
         Load(diamonds: 60);
-        Do("tap");
-        Run(3f);
-        GameOver();
+        PlayToFinish(3f);
         Do("continue");
         Assert.Equal(MainState.Play, pm.mainState);
         Assert.Equal(10, Tapjoy.Balance);
@@ -311,9 +307,7 @@ public class JobTests : SceneTest
     public void ContinueAfterVideo()
     {
         Load();
-        Do("tap");
-        Run(3f);
-        GameOver();
+        PlayToFinish(3f);
         Do("video continue");
         Assert.Equal(MainState.Play, pm.mainState);
         Assert.Equal(0, Tapjoy.Balance);
@@ -343,8 +337,7 @@ public class JobTests : SceneTest
     public void Home()
     {
         Load();
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Do("home");
         Assert.Equal(MainState.Main, pm.mainState);
         Assert.Null(Car);
@@ -456,8 +449,7 @@ public class JobTests : SceneTest
         Load();
         PlayerPrefs.SetInt("playTime", 6);
         Load(keepSave: true);
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Assert.Equal("RATE US", AndroidDialog.open.Single().title);
         Do("yes");
         Assert.Equal(s.playManager.captureManager.storeURL, Application.openedURL);
@@ -468,8 +460,7 @@ public class JobTests : SceneTest
     public void PopupsAndFades()
     {
         Load();
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Do("popup");
         Assert.False(pm.HighScorePopup.activeSelf);
         UnityEngine.UI.Image white = pm.whiteTransition.GetComponent<UnityEngine.UI.Image>();

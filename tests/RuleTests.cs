@@ -57,8 +57,7 @@ public class RuleTests : SceneTest
     public void ContinueWithDiamondsNeedsFiftyAndComesOnce()
     {
         Load(diamonds: 49);
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Do("continue");
         Assert.Equal(MainState.Finish, pm.mainState);
         Assert.Equal(49, Tapjoy.Balance);
@@ -76,8 +75,7 @@ public class RuleTests : SceneTest
     public void TheContinueTimerRunsOut()
     {
         Load(diamonds: 100);
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Assert.True(pm.continueAudio.enabled);
         Run(5.1f);
         Assert.True(pm.continueButtons.All(b => !b.interactable));
@@ -117,8 +115,7 @@ public class RuleTests : SceneTest
     {
         Load();
         Do("tap");
-        for (int i = 0; i < taps; i++) Do("tap");
-        GameOver();
+        for (int i = 0; i < taps; i++) PlayToFinish();
         Do("restart");
         Assert.Equal(0f, Car.GetComponent<BoxCollider>().center.y);
         Do("tap");
@@ -206,8 +203,7 @@ public class RuleTests : SceneTest
     public void OnlyANewRecordShowsThePopupAndAnEditedBestCountsForNothing()
     {
         Load();
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Assert.True(pm.HighScorePopup.activeSelf);
         Do("popup", "restart");
         Run(5f);
@@ -225,9 +221,7 @@ public class RuleTests : SceneTest
     public void TheSecondAdButtonComesAfterAHundredMetres()
     {
         Load();
-        Do("tap");
-        Run(20f);
-        GameOver();
+        PlayToFinish(20f);
         Assert.False(pm.Btn_UnityAds[1].activeSelf);
         Do("restart");
         Run(5.1f);
@@ -259,8 +253,7 @@ public class RuleTests : SceneTest
         Load();
         PlayerPrefs.SetInt("playTime", 12);
         Load(keepSave: true);
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Assert.Empty(AndroidDialog.open);
         Do("restart");
         GameOver();
@@ -269,8 +262,7 @@ public class RuleTests : SceneTest
         PlayerPrefs.SetInt("playTime", 20);
         PlayerPrefs.SetInt("Rated", 1);
         Load(keepSave: true);
-        Do("tap");
-        GameOver();
+        PlayToFinish();
         Assert.Empty(AndroidDialog.open);
     }
 

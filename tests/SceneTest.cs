@@ -48,6 +48,14 @@ public abstract class SceneTest
         Run(1.6f);
     }
 
+    /// <summary>A run from the main screen that lasts so long, then its finish.</summary>
+    protected void PlayToFinish(float seconds = 0f)
+    {
+        Do("tap");
+        Run(seconds);
+        GameOver();
+    }
+
     /// <summary>Active objects whose name starts so.</summary>
     protected static GameObject[] Named(string prefix)
     {
