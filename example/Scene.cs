@@ -100,7 +100,7 @@ public class Scene
         {
             GameObject item = prefabs[44 + i] = Make((44 + i) + items[i].ToString(), assets);
             item.tag = "Items";
-            Add<BoxCollider>(item).isTrigger = true;
+            Add<BoxCollider>(item);
             Add<ItemScript>(item).item = items[i];
         }
         string[] obstacles = { "48Cone", "49Lamp", "50Tunnel" };
@@ -169,7 +169,7 @@ public class Scene
         scale.time = 0.5f;
         returnWall = Make("ReturnWall", root, 0f, 0f, -30f).transform;
         returnWall.tag = "ReturnObject";
-        Add<BoxCollider>(returnWall.gameObject).isTrigger = true;
+        Add<BoxCollider>(returnWall.gameObject);
         Add<ReturnObject>(returnWall.gameObject);
 
         camera = Make("Main Camera", root, 0f, 10f, -15f).transform;

@@ -18,7 +18,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         /// <summary>The Rigidbody on this object or its nearest parent.</summary>
         public Rigidbody attachedRigidbody
