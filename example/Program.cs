@@ -108,9 +108,11 @@ public static class Program
     {
         GameObject car = PlayerCar(s);
         if (car == null) return;
+        // Road cars carry OtherCollider; the rest are known by their tag.
+        string tag = kind == "oil" ? "ADSOil" : kind == "lamp" ? "Lamp" : kind == "tunnel" ? "Tunnel" : null;
         Collider other = UnityEngine.Object.FindObjectsOfType<Collider>()
-            .Where(c => c.enabled && (isHit ? (kind == "car" ? c.GetComponent<OtherCollider>() != null : c.tag.ToLower() == kind || kind == "oil" && c.CompareTag("ADSOil"))
-                                            : c.GetComponent<ItemScript>() != null && c.GetComponent<ItemScript>().item.ToString() == kind))
+            .Where(c => c.enabled && (!isHit ? c.GetComponent<ItemScript>() != null && c.GetComponent<ItemScript>().item.ToString() == kind
+                                            : kind == "car" ? c.GetComponent<OtherCollider>() != null : c.CompareTag(tag)))
             .OrderBy(c => Math.Abs(c.transform.position.z - car.transform.position.z)).FirstOrDefault();
         if (other == null) return;
         if (isHit) car.SendMessage("OnCollisionEnter", new Collision(other, other.transform.position));
@@ -130,13 +132,13 @@ public static class Program
             .Where(p => Visible(p.Item2))
             .Select(p => p.Item1).Concat(AndroidDialog.open.Select(d => "dialog \"" + d.title + "\""));
         var ads = SA_Singleton<AndroidAdMobController>.Instance;
-        var play2 = SA_Singleton<GooglePlayManager>.Instance;
+        var games = SA_Singleton<GooglePlayManager>.Instance;
         return string.Format("state {0} | distance {1} | diamonds {2} | car {3}: {4}{5}\n", pm.mainState + (pm.isFeverMode ? " (fever)" : ""), pm.text_Score.text, pm.text_Diamond.text, cs.char_num, picker, play)
             + string.Format("finish {0}, best {1} | continue {2} | open: {3}\n", pm.text_FinishNowStep.text, pm.text_FinishBestStep.text,
                 string.Join("/", pm.continueButtons.Select(b => b.interactable ? "on" : "off")), string.Join(", ", open))
             + string.Format("banner {0} | interstitials {1} | music {2}, sound {3} | balance {4} | leaderboard {5} | achievements {6}",
                 ads.banners.Count == 0 ? "none" : ads.banners.Any(b => b.IsShown) ? "shown" : "hidden", ads.interstitialsShown,
                 s.soundManager.isMusic ? "on" : "off", s.soundManager.isSound ? "on" : "off", TapjoyUnity.Tapjoy.Balance,
-                string.Join(",", play2.scores.Values), string.Join(",", play2.unlocked.Distinct()));
+                string.Join(",", games.scores.Values), string.Join(",", games.unlocked.Distinct()));
     }
 }

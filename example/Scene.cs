@@ -8,7 +8,6 @@ using UnityEngine.UI;
 public class Scene
 {
     public const int CarCount = 29;
-    public static readonly string[] SoundNames = { "Button", "Fever", "Select", "Start", "Diamond", "Jump", "Get", "Smash", "DumpTruck" };
 
     public readonly PlayManager playManager;
     public readonly PlayerData playerData;
@@ -112,7 +111,7 @@ public class Scene
         // Sound
         GameObject sound = Make("SoundManager", root);
         soundManager = Add<SoundManager>(sound);
-        soundManager.sounds = SoundNames.Select(n => new AudioClip(n)).ToArray();
+        soundManager.sounds = new[] { "Button", "Fever", "Select", "Start", "Diamond", "Jump", "Get", "Smash", "DumpTruck" }.Select(n => new AudioClip(n)).ToArray();
         soundManager.music = new[] { new AudioClip("BGM") };
         soundManager.feverTime = Add<AudioSource>(Make("FeverTime", sound.transform));
         soundManager.soundSprite = new[] { new Sprite("SoundOn"), new Sprite("SoundOff") };

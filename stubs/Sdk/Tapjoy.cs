@@ -7,37 +7,35 @@ namespace TapjoyUnity
     public static class Tapjoy
     {
         const string Currency = "Diamond";
-        static int balance;
-
         /// <summary>Stand-in only: the balance the server holds.</summary>
-        public static int Balance { get { return balance; } }
+        public static int Balance { get; private set; }
 
         public static event Action<string, int> OnGetCurrencyBalanceResponse, OnAwardCurrencyResponse, OnSpendCurrencyResponse;
         public static event Action<string> OnGetCurrencyBalanceResponseFailure, OnAwardCurrencyResponseFailure, OnSpendCurrencyResponseFailure;
 
-        public static void GetCurrencyBalance() { OnGetCurrencyBalanceResponse?.Invoke(Currency, balance); }
+        public static void GetCurrencyBalance() { OnGetCurrencyBalanceResponse?.Invoke(Currency, Balance); }
 
         public static void AwardCurrency(int amount)
         {
-            balance += amount;
-            OnAwardCurrencyResponse?.Invoke(Currency, balance);
+            Balance += amount;
+            OnAwardCurrencyResponse?.Invoke(Currency, Balance);
         }
 
         /// <summary>Spending more than the balance fails and leaves it.</summary>
         public static void SpendCurrency(int amount)
         {
-            if (amount > balance)
+            if (amount > Balance)
             {
                 OnSpendCurrencyResponseFailure?.Invoke("Not enough " + Currency);
                 return;
             }
-            balance -= amount;
-            OnSpendCurrencyResponse?.Invoke(Currency, balance);
+            Balance -= amount;
+            OnSpendCurrencyResponse?.Invoke(Currency, Balance);
         }
 
         internal static void Reset()
         {
-            balance = 0;
+            Balance = 0;
             OnGetCurrencyBalanceResponse = OnAwardCurrencyResponse = OnSpendCurrencyResponse = null;
             OnGetCurrencyBalanceResponseFailure = OnAwardCurrencyResponseFailure = OnSpendCurrencyResponseFailure = null;
         }
