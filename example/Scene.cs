@@ -83,7 +83,7 @@ public class Scene
         return car;
     }
 
-    public Scene()
+    public Scene(int sections = 15)
     {
         Engine.Reset();
         var root = Off(new GameObject("Scene")).transform;
@@ -134,7 +134,7 @@ public class Scene
         scrollSystem.feverSpeed = 90f;
         scrollSystem.leftCarSpeed = 20f;
         scrollSystem.leftRoad = Make("LeftRoad", root, -10f).transform;
-        for (int i = 0; i < 15; i++) Section("Section" + i, scroll.transform, i);
+        for (int i = 0; i < sections; i++) Section("Section" + i, scroll.transform, i);
         scrollSystem.firstSection = Section("FirstSection", root, 15);
         scrollSystem.firstSectionTransform = scrollSystem.firstSection.transform;
         Add<ScrollCarAttach>(Make("LeftCar", root, -10f, 0f, 50f));

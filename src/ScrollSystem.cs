@@ -136,15 +136,15 @@ public class ScrollSystem : MonoBehaviour
         }
     }
     /// <summary>
-    /// Ten random swaps, not a uniform shuffle. On rebatch, the last entry is left out of the swaps
-    /// and then moved to index 0.
+    /// Ten random swaps, not a uniform shuffle. On rebatch, the active section at index 14 is left
+    /// out of the swaps and then moved to index 0.
     /// </summary>
     void SectionShuffle(bool isRebatch)
     {
         int length = levelSections.Length;
 
         if(isRebatch)
-            length = length-1 ;
+            length = 14 ;
         
         if (length < 1)
             return;
@@ -161,9 +161,9 @@ public class ScrollSystem : MonoBehaviour
 
         if(isRebatch)
         {
-            LevelSection t = levelSections[levelSections.Length-1];
+            LevelSection t = levelSections[14];
 
-            levelSections[levelSections.Length-1] = levelSections[0];
+            levelSections[14] = levelSections[0];
             levelSections[0] = t;
         }
 

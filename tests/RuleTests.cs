@@ -140,13 +140,17 @@ public class RuleTests : SceneTest
     [Fact]
     public void TheRoadGoesOnPastTheReshuffle()
     {
-        Load();
+        // More sections than the fifteen a round uses; the reshuffle comes at about 42 s.
+        Load(sections: 16);
         Do("tap");
-        Run(70f);
+        Run(43f);
         LevelSection[] placed = s.scrollSystem.GetComponentsInChildren<LevelSection>();
         Assert.InRange(placed.Length, 2, 3);
         Assert.Contains(placed, l => l.transform.position.z > -90f && l.transform.position.z <= 0f);
         Assert.All(placed, l => Assert.InRange(l.transform.position.z, -90f, 180f));
+        float[] z = placed.Select(l => l.transform.position.z).ToArray();
+        Run(0.5f);
+        Assert.All(placed.Zip(z), p => Assert.True(p.First.transform.position.z < p.Second - 10f));
     }
 
     [Fact]

@@ -16,11 +16,11 @@ public abstract class SceneTest
     protected static AndroidAdMobController Ads { get { return SA_Singleton<AndroidAdMobController>.Instance; } }
     protected static GooglePlayManager Play { get { return SA_Singleton<GooglePlayManager>.Instance; } }
 
-    protected void Load(bool tutorialDone = true, int diamonds = 0, bool keepSave = false)
+    protected void Load(bool tutorialDone = true, int diamonds = 0, bool keepSave = false, int sections = 15)
     {
         if (!keepSave) PlayerPrefs.DeleteAll();
         if (tutorialDone) PlayerPrefs.SetInt("isTutorial", 1);
-        s = new Scene();
+        s = new Scene(sections);
         Tapjoy.AwardCurrency(diamonds);
         Engine.Frame(Engine.FrameTime);
     }
