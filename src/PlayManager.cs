@@ -96,6 +96,8 @@ public class PlayManager : MonoBehaviour
     bool isUseADS;                                          // 광고보고 이어하기를 했는지?
 
     int playDiamond;                                        // 인게임에서 얻은 Diamond 수를 집계
+    int awardDiamond;                                       // The last award sent to Tapjoy
+    int unsentDiamond;                                      // Failed awards, sent with the next one
 
     bool popup;                                             // 팝업 창을 최초 1회 보이고 false
 
@@ -510,7 +512,9 @@ public class PlayManager : MonoBehaviour
 
     public void AddDiamond(int n)
     {
-        Tapjoy.AwardCurrency(n);
+        awardDiamond = n + unsentDiamond;
+        unsentDiamond = 0;
+        Tapjoy.AwardCurrency(awardDiamond);
     }
 
     /// <summary>
@@ -899,7 +903,7 @@ public class PlayManager : MonoBehaviour
     }
     
     public void HandleAwardCurrencyResponseFailure (string error) {
-        
+        unsentDiamond += awardDiamond;
     }
     
     public void HandleSpendCurrencyResponse (string currencyName, int balance) {

@@ -276,6 +276,16 @@ public class JobTests : SceneTest
         Assert.True(pm.continueImages[0].fillAmount < 1f);
         Assert.Equal(40, Play.scores["DISTANCE"]);
         Assert.Equal(new[] { "DIST_20" }, Play.unlocked);
+
+        // Offline at a finish, the run's diamond is credited at the next one.
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Do("restart", "item diamond");
+        GameOver();
+        Assert.Equal(1, Tapjoy.Balance);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Do("restart");
+        GameOver();
+        Assert.Equal(2, Tapjoy.Balance);
     }
 
     [Fact]

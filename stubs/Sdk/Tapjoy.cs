@@ -1,6 +1,7 @@
 // Stand-in for the Tapjoy SDK's virtual currency server: one balance, starting at 0, kept here and
-// answered through the SDK's events at once.
+// answered through the SDK's events at once. Offline, every call fails.
 using System;
+using UnityEngine;
 
 namespace TapjoyUnity
 {
@@ -13,10 +14,23 @@ namespace TapjoyUnity
         public static event Action<string, int> OnGetCurrencyBalanceResponse, OnAwardCurrencyResponse, OnSpendCurrencyResponse;
         public static event Action<string> OnGetCurrencyBalanceResponseFailure, OnAwardCurrencyResponseFailure, OnSpendCurrencyResponseFailure;
 
-        public static void GetCurrencyBalance() { OnGetCurrencyBalanceResponse?.Invoke(Currency, Balance); }
+        const string Offline = "No connection";
+
+        static bool Online { get { return Application.internetReachability != NetworkReachability.NotReachable; } }
+
+        public static void GetCurrencyBalance()
+        {
+            if (Online) OnGetCurrencyBalanceResponse?.Invoke(Currency, Balance);
+            else OnGetCurrencyBalanceResponseFailure?.Invoke(Offline);
+        }
 
         public static void AwardCurrency(int amount)
         {
+            if (!Online)
+            {
+                OnAwardCurrencyResponseFailure?.Invoke(Offline);
+                return;
+            }
             Balance += amount;
             OnAwardCurrencyResponse?.Invoke(Currency, Balance);
         }
@@ -24,9 +38,9 @@ namespace TapjoyUnity
         /// <summary>Spending more than the balance fails and leaves it.</summary>
         public static void SpendCurrency(int amount)
         {
-            if (amount > Balance)
+            if (!Online || amount > Balance)
             {
-                OnSpendCurrencyResponseFailure?.Invoke("Not enough " + Currency);
+                OnSpendCurrencyResponseFailure?.Invoke(Online ? "Not enough " + Currency : Offline);
                 return;
             }
             Balance -= amount;
