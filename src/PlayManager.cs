@@ -485,8 +485,8 @@ public class PlayManager : MonoBehaviour
         mainState = MainState.Shop;                             // 상태를 상점 모드로 변경
         rankScript.SetActive(false);
 
-        // Btn_ShowAndHide toggles the panel. ShowShop also calls it before this method, so the two
-        // calls undo each other.
+        // Btn_ShowAndHide toggles the panel. ShowShop has already started the slide, so isUIMove
+        // makes this second call return at once.
         shopUISliderManager.Btn_ShowAndHide();
     }
 
