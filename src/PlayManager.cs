@@ -83,7 +83,7 @@ public class PlayManager : MonoBehaviour
     float score;                                            // 이동거리 체크하기 위함
     int nowScore;                                           // 인게임에서 이동한 거리
 
-    float num;                                              // 이동거리 Count 코루틴
+    float countScore;                                       // 이동거리 Count 코루틴
 
     int preScore;
 
@@ -271,7 +271,7 @@ public class PlayManager : MonoBehaviour
 
         whiteTransition.FadeStart();                               // 페이드 인
 
-        endUISliderManager.Btn_ShowAndHide(); ;                    // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
+        endUISliderManager.Btn_ShowAndHide();                      // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
 
         admobManager.HideBanner();                                 // 광고 숨기기
 
@@ -325,7 +325,7 @@ public class PlayManager : MonoBehaviour
 
         whiteTransition.FadeStart();                                    // 페이드 인
 
-        endUISliderManager.Btn_ShowAndHide(); ;                         // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
+        endUISliderManager.Btn_ShowAndHide();                           // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
 
         admobManager.HideBanner();                                      // 광고 숨기기
 
@@ -422,7 +422,7 @@ public class PlayManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);                  // 0.5초 상태
 
         SetBtnUnityAds();
-        endUISliderManager.Btn_ShowAndHide(); ;                 // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
+        endUISliderManager.Btn_ShowAndHide();                   // 게임이 끝난 후 나열되는 ui(정지시간, 시작시간, 홈 버튼, 재시작 버튼)의 슬라이더가 보여지다(true) 안보여진다(false) 하는 메소드 호출
         End_BlackBack.SetActive(true);
 
         if (popup)
@@ -626,10 +626,10 @@ public class PlayManager : MonoBehaviour
     {
         EncryptedPlayerPrefs.SetInt("nowScore", nowScore);
 
-        int key = EncryptedPlayerPrefs.GetInt("bestScore");
+        int bestScore = EncryptedPlayerPrefs.GetInt("bestScore");
 
-        // key == 0 also counts as a new record, so a 0 m first run still shows the popup.
-        if (nowScore > key || key == 0)
+        // bestScore == 0 also counts as a new record, so a 0 m first run still shows the popup.
+        if (nowScore > bestScore || bestScore == 0)
         {
             EncryptedPlayerPrefs.SetInt("bestScore", nowScore);
 
@@ -644,9 +644,9 @@ public class PlayManager : MonoBehaviour
 
     void ShowFinishStep()
     {
-        int key = EncryptedPlayerPrefs.GetInt("bestScore");
+        int bestScore = EncryptedPlayerPrefs.GetInt("bestScore");
 
-        text_FinishBestStep.text = string.Format("{0} m", key.ToString());
+        text_FinishBestStep.text = string.Format("{0} m", bestScore.ToString());
 
         // Counts the finished distance up to the run's whole metres.
         StartCoroutine("Count", nowScore);
@@ -764,9 +764,7 @@ public class PlayManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("Rated"))
         {
-            int temp = PlayerPrefs.GetInt("Rated");
-
-            if (temp == 1)
+            if (PlayerPrefs.GetInt("Rated") == 1)
                 isRated = true;
             else
                 isRated = false;
@@ -806,7 +804,7 @@ public class PlayManager : MonoBehaviour
     {
         score = 0;                                              // 점수 초기화
         nowScore = 0;                                           // 점수 초기화
-        num = 0;                                                // Count Coroutine 번수
+        countScore = 0;                                     // Count Coroutine 번수
         distValue = 4;                                          // 4로 초기화
 
         isUseADS = false;
@@ -816,7 +814,7 @@ public class PlayManager : MonoBehaviour
             text_Score.text = "TUTORIAL";
 
         else
-            text_Score.text = string.Format("0 m");
+            text_Score.text = "0 m";
 
         for (int i = 0; i < endAnimation.Length; i++)           // 게임 종료시 켜지는 바퀴 이펙트를 꺼줌
             endAnimation[i].SetActive(false);
@@ -845,19 +843,19 @@ public class PlayManager : MonoBehaviour
     IEnumerator Count(int target)
     {
         float duration = 1f;
-        // The number counts up from num to target in about 1 second. For example, from 0 to 300 it
-        // goes at 300 per second. The last line shows the exact nowScore.
-        float offset = (target - num) / duration;
+        // The number counts up from countScore to target in about 1 second. For example, from 0 to
+        // 300 it goes at 300 per second. The last line shows the exact nowScore.
+        float offset = (target - countScore) / duration;
 
-        while (num < target)
+        while (countScore < target)
         {
-            num += offset * Time.deltaTime;
-            text_FinishNowStep.text = string.Format("{0} m", num.ToString("N0"));
+            countScore += offset * Time.deltaTime;
+            text_FinishNowStep.text = string.Format("{0} m", countScore.ToString("N0"));
 
             yield return null;
         }
 
-        num = target;
+        countScore = target;
 
         text_FinishNowStep.text = string.Format("{0} m", nowScore.ToString());
     }
