@@ -153,16 +153,16 @@ public class PlayerScript : MonoBehaviour
     }
 
 
-    void SetCarModel(GameObject Prefab)
+    void SetCarModel(GameObject prefab)
     {
         if (carModel != null) {
             Destroy(carModel);
         }
 
         // The model is parented under the "Car" child, which must exist.
-        Transform t = transform.FindChild("Car").transform;
+        Transform t = transform.FindChild("Car");
 
-        carModel = Instantiate(Prefab, transform.position, Quaternion.identity) as GameObject;
+        carModel = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
         carModel.transform.parent = t;
 
         carModel.name = "PlayerCar";
@@ -183,7 +183,7 @@ public class PlayerScript : MonoBehaviour
         Destroy(carModel.GetComponent<OtherCollider>());
         Destroy(carModel.GetComponent<InitScript>());
         // This path must exist, otherwise FindChild returns null and this throws.
-        Destroy(t.FindChild("PlayerCar").FindChild("Body").FindChild("Mesh").gameObject.GetComponent<RigidbodyAttach>());
+        Destroy(t.FindChild("PlayerCar").FindChild("Body").FindChild("Mesh").GetComponent<RigidbodyAttach>());
 
         if(carModel.GetComponent<Rigidbody>())
         {

@@ -9,6 +9,6 @@ public class ScrollAttach : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
-        scrollSystem.AddList(gameObject.transform);
+        scrollSystem.AddList(transform);
     }
 }

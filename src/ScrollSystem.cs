@@ -39,7 +39,7 @@ public class ScrollSystem : MonoBehaviour
     int batchIndex;
     int sectionIndex;
 
-    List<Transform> list = new List<Transform>();
+    List<Transform> sceneryList = new List<Transform>();
 
     void Awake()
     {
@@ -60,11 +60,11 @@ public class ScrollSystem : MonoBehaviour
 
     public void AddList(Transform obj)
     {
-        list.Add(obj);
+        sceneryList.Add(obj);
     }
     public void InitList()
     {
-        list.Clear();
+        sceneryList.Clear();
     }
 
     public void PlayFScroll()
@@ -194,7 +194,7 @@ public class ScrollSystem : MonoBehaviour
                 {
                     // On rebatch, index 0 holds the section moved there by SectionShuffle. It is
                     // not regenerated, only placed at the origin.
-                    levelSections[i].gameObject.transform.position = Vector3.zero;
+                    levelSections[i].transform.position = Vector3.zero;
                 }
                 else
                 {
@@ -239,24 +239,24 @@ public class ScrollSystem : MonoBehaviour
         float speed = zSpeed * Time.deltaTime;
         // The left road moves at its own speed plus the scroll speed. Because this runs before the
         // state check, it moves in every state.
-        float speed2 = (leftCarSpeed+zSpeed) * Time.deltaTime;
+        float leftRoadSpeed = (leftCarSpeed+zSpeed) * Time.deltaTime;
 
-        leftCarPos.z -= speed2;
+        leftCarPos.z -= leftRoadSpeed;
         leftRoad.position = leftCarPos;
 
         if (PlayManager.instance.mainState != MainState.Play)
             return;
 
-        for (int i=0 ; i < list.Count; i++)
+        for (int i=0 ; i < sceneryList.Count; i++)
         {
-            pos = list[i].localPosition;
+            pos = sceneryList[i].localPosition;
             pos.z -= speed;
 
             // Wraps at -135 back to 135, a 270-unit loop.
             if (pos.z <= -(sectionSize*1.5f))
                 pos.z = 135;
 
-            list[i].localPosition = pos;
+            sceneryList[i].localPosition = pos;
         }
 
 
