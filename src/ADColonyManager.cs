@@ -22,7 +22,7 @@ public class ADColonyManager : MonoBehaviour
 
         AdColony.OnAdAvailabilityChange = OnAdAvailabilityChange;
         // Rewards are paid from the finish callback, not when the video is requested.
-        AdColony.OnVideoFinished = UpdateCurrencyText;
+        AdColony.OnVideoFinished = OnVideoFinished;
     }
 
     public void RewardedVideo10()
@@ -69,7 +69,7 @@ public class ADColonyManager : MonoBehaviour
         }
     }
 
-    private void UpdateCurrencyText(bool success)
+    private void OnVideoFinished(bool success)
     {
         // An unfinished video grants nothing.
         if (!success)

@@ -9,12 +9,12 @@ public class AdmobManager : MonoBehaviour
 
     public PlayerData playerData;
 
-    private GoogleMobileAdBanner banner1;
+    private GoogleMobileAdBanner banner;
 
     // Use this for initialization
     void Start()
     {
-        // With ad removal bought, nothing is initialized and banner1 stays null, so the hide, show
+        // With ad removal bought, nothing is initialized and banner stays null, so the hide, show
         // and destroy calls do nothing.
         if (playerData.player.isNoAds)
             return;
@@ -24,10 +24,10 @@ public class AdmobManager : MonoBehaviour
 
         SA_Singleton<AndroidAdMobController>.Instance.OnAdInAppRequest += OnInAppRequest;
 
-        if (banner1 == null)
+        if (banner == null)
         {
             // Created once per manager as a smart banner at the bottom centre.
-            banner1 = SA_Singleton<AndroidAdMobController>.Instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
+            banner = SA_Singleton<AndroidAdMobController>.Instance.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
         }
     }
 
@@ -53,17 +53,17 @@ public class AdmobManager : MonoBehaviour
     public void DestroyBanner()
     {
         // No ad removal check is needed, since this only acts on a banner that already exists.
-        if (banner1 != null)
+        if (banner != null)
         {
-            SA_Singleton<AndroidAdMobController>.Instance.DestroyBanner(banner1.id);
+            SA_Singleton<AndroidAdMobController>.Instance.DestroyBanner(banner.id);
         }
     }
 
     public void HideBanner()
     {
-        if (banner1 != null)
+        if (banner != null)
         {
-            banner1.Hide();
+            banner.Hide();
         }
     }
 
@@ -72,9 +72,9 @@ public class AdmobManager : MonoBehaviour
         if (playerData.player.isNoAds)
             return;
 
-        if (banner1 != null)
+        if (banner != null)
         {
-            banner1.Show();
+            banner.Show();
         }
     }
 
