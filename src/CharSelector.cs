@@ -162,11 +162,11 @@ public class CharSelector : MonoBehaviour
         // Each car slot is 240 units wide on the content's local x. For example, x = -480 gives -2
         // + 2.5 = 0.5, and minus 0.5 gives car 0 after the sign flip. The result is clamped to 0
         // to playerCarCount-1.
-        float car_num = contentsTransform.localPosition.x / 240f; // ScrollRectSnap의 젤 바닥감으로 수정
+        float carPos = contentsTransform.localPosition.x / 240f; // ScrollRectSnap의 젤 바닥감으로 수정
 
-        car_num = car_num + 2.5f;
+        carPos = carPos + 2.5f;
 
-        char_num = ((int)(car_num - 0.5f)) * -1;
+        char_num = ((int)(carPos - 0.5f)) * -1;
 
         if (char_num > playerCarCount - 1)
             char_num = playerCarCount - 1;

@@ -71,7 +71,7 @@ public class PlayerCollider : MonoBehaviour
         {
             return;
         }
-        // Only the first hit that ends the run is handled; later contacts after IsCrash are
+        // Only the first hit that ends the run is handled; later contacts after SetCrash are
         // ignored.
         if (!PlayerScript.instance.isCrash)
         {
@@ -90,11 +90,11 @@ public class PlayerCollider : MonoBehaviour
                 }
                 else
                 {
-                    // Health is decreased before IsCrash and GameOver, so the last point is spent
+                    // Health is decreased before SetCrash and GameOver, so the last point is spent
                     // in the same frame that ends the run.
                     PlayerScript.instance.DecreaseHealth();
 
-                    PlayerScript.instance.IsCrash();
+                    PlayerScript.instance.SetCrash();
 
                     //밀어내기
                     other.collider.attachedRigidbody.AddForce(Vector3.forward * 50, ForceMode.Impulse);

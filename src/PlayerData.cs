@@ -39,8 +39,7 @@ public class PlayerData : MonoBehaviour
         // keeps the loaded value; any stored value except 1 means false.
         if (PlayerPrefs.HasKey("IsNoAds"))
         {
-            int num = PlayerPrefs.GetInt("IsNoAds");
-            if (num == 1)
+            if (PlayerPrefs.GetInt("IsNoAds") == 1)
             {
                 player.isNoAds = true;
             }
@@ -63,15 +62,15 @@ public class PlayerData : MonoBehaviour
     /// </summary>
     public int PlayerCarCount()
     {
-        int _result = 0;
+        int count = 0;
 
         // Throws if playerCarList is null, which happens when no list was ever loaded or assigned.
         for (int i = 0; i < player.playerCarList.Length; i++)
         {
-            if (player.playerCarList[i]) _result++;
+            if (player.playerCarList[i]) count++;
         }
 
-        return _result;
+        return count;
     }
 
     public void SavePlayTime()

@@ -94,7 +94,7 @@ public class PlayerScript : MonoBehaviour
 
         healthBar.MovePos(touchCnt);
     }
-    public void IsCrash() {
+    public void SetCrash() {
         isCrash = true;
     }
     public bool AllCrash() {
