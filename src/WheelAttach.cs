@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class WheelAttach : MonoBehaviour {
 
-	Transform lineRenderer;
+	Transform lineRendererParent;
 	LineRenderer[] lineRenderers;
 	Transform[] wheels;
 
@@ -39,8 +39,8 @@ public class WheelAttach : MonoBehaviour {
     {
 		// Looks two levels up from the model (Car, then the player) for "LineRenderers". There
 		// must be no more renderers than the four wheels and points.
-		lineRenderer = transform.parent.parent.FindChild("LineRenderers");
-		lineRenderers = lineRenderer.GetComponentsInChildren<LineRenderer>();
+		lineRendererParent = transform.parent.parent.FindChild("LineRenderers");
+		lineRenderers = lineRendererParent.GetComponentsInChildren<LineRenderer>();
 
 		for (int i = 0; i < lineRenderers.Length; i++) {
             lineRenderers[i].enabled = true;
